@@ -99,6 +99,7 @@ public class ZDO
 public class ZNetView : MonoBehaviour
 {
     public const long Everybody = 0;
+    private const long m_localPeerID = 1;
     /// <summary>
     /// The ZDO the next object woken takes; GameWorld sets it when it places an object.
     /// </summary>
@@ -118,13 +119,13 @@ public class ZNetView : MonoBehaviour
     public void Register<T>(string name, Action<long, T> f) => m_functions[name] = (sender, args) => f(sender, (T)args[0]);
 
     /// <summary>
-    /// This process is the only peer, so a call to everybody runs here.
+    /// This process is the only peer, so a call to everybody runs here, sent by this peer.
     /// </summary>
     public void InvokeRPC(long targetPeerID, string method, params object[] parameters)
     {
-        if (m_functions.TryGetValue(method, out Action<long, object[]> f))
+        if (targetPeerID == Everybody && m_functions.TryGetValue(method, out Action<long, object[]> f))
         {
-            f(targetPeerID, parameters);
+            f(m_localPeerID, parameters);
         }
     }
 }
