@@ -39,7 +39,7 @@ public static class GameWorld
         "jute_carpet_blue collider/Transform rug/MeshRenderer edge0/MeshRenderer edge1/MeshRenderer destruction/piece0/MeshRenderer destruction/piece1/MeshRenderer"
     };
 
-    public static string[] PieceNames => pieces.Select(p => p.Split(' ')[0]).ToArray();
+    private static string[] PieceNames => pieces.Select(p => p.Split(' ')[0]).ToArray();
 
     /// <summary>
     /// Loads the game's shaders and prefabs, then wakes ObjectDB with the items and one recipe,
