@@ -86,8 +86,6 @@ namespace UnityEngine
             }
             obj.destroyed = true;
         }
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -185,7 +183,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 position { get; set; }
-        public int childCount => children.Count;
 
         public Transform parent
         {
