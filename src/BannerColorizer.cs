@@ -35,8 +35,9 @@ namespace WelreRo
 
         void Awake()
         {
-            // Unsupported pieces stop here, before RPC_Paint is registered, so the rest of the
-            // class never runs for them.
+            m_piece = GetComponent<Piece>();
+            // Unsupported pieces stop here, before RPC_Paint is registered; only the hover text
+            // and the refusal of items run for them.
             if (!validatePrefab())
             {
                 Debug.LogWarning("I should not  be randomized: " + gameObject.name);
@@ -48,7 +49,6 @@ namespace WelreRo
                 Debug.LogWarning("Nothing loaded");
             }
             m_zview = GetComponent<ZNetView>();
-            m_piece = GetComponent<Piece>();
             // Without a valid ZDO there is nowhere to store or read the color, so setup stops
             // before the RPC is registered.
             if (m_zview == null || !m_zview.IsValid() || m_zview.GetZDO() == null)
@@ -302,10 +302,9 @@ namespace WelreRo
             }
             foreach (var item in banner)
             {
-                // Both properties get a fresh copy of the pack material, so recoloring one piece
-                // never changes another piece or the pack asset.
-                item.material = new Material(colorizerPack.body);
-                item.sharedMaterial = new Material(colorizerPack.body);
+                // Both properties get the same fresh copy of the pack material, so recoloring one
+                // piece never changes another piece or the pack asset.
+                item.material = item.sharedMaterial = new Material(colorizerPack.body);
                 // skinName is only set when at least one banner renderer exists, so pieces without
                 // any keep showing an empty current dye.
                 skinName = colorizerPack.skin;
@@ -313,13 +312,11 @@ namespace WelreRo
             }
             if (main != null)
             {
-                main.material = new Material(colorizerPack.rugmain);
-                main.sharedMaterial = new Material(colorizerPack.rugmain);
+                main.material = main.sharedMaterial = new Material(colorizerPack.rugmain);
             }
             foreach (var item in m_destruction)
             {
-                item.material = new Material(colorizerPack.rugdestruction);
-                item.sharedMaterial = new Material(colorizerPack.rugdestruction);
+                item.material = item.sharedMaterial = new Material(colorizerPack.rugdestruction);
             }
         }
 

@@ -61,8 +61,7 @@ namespace WelreRo
             WearNTear wearNTear = gameObject.GetComponent<WearNTear>();
             if (wearNTear != null)
             {
-                // Each damage type is overwritten outright, so any modifiers already set on the
-                // prefab are discarded for these three types.
+                // A material outside the four handled types keeps the modifiers set on the prefab.
                 wearNTear.m_damages.m_chop = setChopDamageResistance(wearNTear);
                 wearNTear.m_damages.m_pickaxe = setPickaxeDamageResistance(wearNTear);
                 wearNTear.m_damages.m_fire = setFireDamageResistance(wearNTear);
@@ -82,9 +81,7 @@ namespace WelreRo
                 case WearNTear.MaterialType.HardWood:
                     return HitData.DamageModifier.Weak;
             }
-            // Materials outside the four handled types get the enum default rather than keeping
-            // their previous modifier.
-            return default(HitData.DamageModifier);
+            return wearNTear.m_damages.m_chop;
 
         }
 
@@ -102,7 +99,7 @@ namespace WelreRo
                     return HitData.DamageModifier.Resistant;
 
             }
-            return default(HitData.DamageModifier);
+            return wearNTear.m_damages.m_pickaxe;
         }
 
         private HitData.DamageModifier setFireDamageResistance(WearNTear wearNTear)
@@ -118,7 +115,7 @@ namespace WelreRo
                 case WearNTear.MaterialType.HardWood:
                     return HitData.DamageModifier.Weak;
             }
-            return default(HitData.DamageModifier);
+            return wearNTear.m_damages.m_fire;
         }
 
 

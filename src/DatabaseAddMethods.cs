@@ -49,9 +49,8 @@ namespace WelreRo
 
 			if (status != null)
 			{
-				// The lookup key is the status object's own hash code, so a separate instance with
-				// equal content is not treated as a duplicate.
-				if (ObjectDB.instance.GetStatusEffect(status.GetHashCode()) == null)
+				// The lookup key is the hash of the status effect's name, as the game keys them.
+				if (ObjectDB.instance.GetStatusEffect(status.name.GetStableHashCode()) == null)
 				{
 					ObjectDB.instance.m_StatusEffects.Add(status);
 
@@ -103,7 +102,7 @@ namespace WelreRo
 					// GetItemPrefab reads this private hash map, so adding to m_items alone would
 					// leave the new item unfindable by name until the map is rebuilt.
 					Dictionary<int, GameObject> m_itemByHash = (Dictionary<int, GameObject>)typeof(ObjectDB).GetField("m_itemByHash", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ObjectDB.instance);
-					m_itemByHash[newPrefab.name.GetHashCode()] = newPrefab;
+					m_itemByHash[newPrefab.name.GetStableHashCode()] = newPrefab;
 				}
 			}
 			else

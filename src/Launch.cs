@@ -122,7 +122,8 @@ namespace WelreRo
         {
             /// <summary>
             /// This is static so the setup runs once per session; later scene loads skip it,
-            /// because the prefabs it edits persist.
+            /// because the prefabs it edits persist. Each new scene still gets the dyes and the
+            /// station in its own prefab list.
             /// </summary>
             public static bool hasSpawned = false;
             public static void Prefix(ZNetScene __instance)
@@ -130,10 +131,6 @@ namespace WelreRo
                 if (__instance == null)
                 {
                     Debug.LogWarning("WelreRo: No ZnetScene found");
-                    return;
-                }
-                if (hasSpawned)
-                {
                     return;
                 }
                 Piece componentPiece = modResourceLoader.dyeTable.GetComponent<Piece>();
@@ -148,6 +145,10 @@ namespace WelreRo
 
 				__instance.m_prefabs.AddRange(modResourceLoader.items);
 				__instance.m_prefabs.Add(modResourceLoader.dyeTable);
+                if (hasSpawned)
+                {
+                    return;
+                }
 
 
                 // This assumes a "Hammer" prefab exists; if it is missing, the next line throws.

@@ -7,6 +7,22 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
+public static class StringExtensionMethods
+{
+    /// <summary>
+    /// A hash of the text that is the same in every process, which the game keys its tables by.
+    /// </summary>
+    public static int GetStableHashCode(this string text)
+    {
+        int hash = 17;
+        foreach (char c in text)
+        {
+            hash = unchecked(hash * 31 + c);
+        }
+        return hash;
+    }
+}
+
 public interface Hoverable
 {
     string GetHoverText();
@@ -48,15 +64,15 @@ public class ObjectDB : MonoBehaviour
         m_itemByHash.Clear();
         foreach (GameObject item in m_items)
         {
-            m_itemByHash[item.name.GetHashCode()] = item;
+            m_itemByHash[item.name.GetStableHashCode()] = item;
         }
     }
 
-    public GameObject GetItemPrefab(string name) => m_itemByHash.TryGetValue(name.GetHashCode(), out GameObject item) ? item : null;
+    public GameObject GetItemPrefab(string name) => m_itemByHash.TryGetValue(name.GetStableHashCode(), out GameObject item) ? item : null;
 
     public Recipe GetRecipe(ItemDrop.ItemData item) => m_recipes.Find(r => r.m_item != null && r.m_item.m_itemData.m_shared.m_name == item.m_shared.m_name);
 
-    public StatusEffect GetStatusEffect(int hash) => m_StatusEffects.Find(s => s.GetHashCode() == hash);
+    public StatusEffect GetStatusEffect(int nameHash) => m_StatusEffects.Find(s => s.name.GetStableHashCode() == nameHash);
 }
 
 public class ZNetScene : MonoBehaviour

@@ -46,6 +46,17 @@ namespace WelreRo.Tests
         }
 
         [Fact]
+        public void AnUnsupportedPieceStillShowsItsHoverText()
+        {
+            Plugin.Start();
+            GameObject sign = new GameObject("piece_sign");
+            sign.AddComponent<Piece>().m_name = "$piece_sign";
+            sign.AddComponent<ZNetView>();
+
+            Assert.StartsWith("$piece_sign\n", sign.AddComponent<BannerColorizer>().GetHoverText());
+        }
+
+        [Fact]
         public void TheSameDyeOrAnItemThatIsNoDyeIsRefused()
         {
             Plugin.Start();

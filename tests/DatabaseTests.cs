@@ -38,6 +38,7 @@ namespace WelreRo.Tests
             Assert.Same(loader.items[3].GetComponent<ItemDrop>(), db.GetRecipe(loader.items[3].GetComponent<ItemDrop>().m_itemData).m_item);
 
             int items = db.m_items.Count, recipeCount = db.m_recipes.Count;
+            Launch.ObjectDB_Awake_Path.Postfix();
             db.CopyOtherDB(Unwoken(new List<GameObject>(db.m_items), new List<Recipe>(db.m_recipes)));
             Assert.Equal(items, db.m_items.Count);
             Assert.Equal(recipeCount, db.m_recipes.Count);
@@ -94,6 +95,8 @@ namespace WelreRo.Tests
             Plugin.Start();
             StatusEffect rested = ScriptableObject.CreateInstance<StatusEffect>();
             StatusEffect wet = ScriptableObject.CreateInstance<StatusEffect>();
+            rested.name = "Rested";
+            wet.name = "Wet";
 
             string logs = Plugin.Logs(() => Launch.databaseAddMethods.AddStatuseffects(new List<StatusEffect> { rested, rested, null, wet }));
 

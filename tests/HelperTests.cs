@@ -59,7 +59,7 @@ namespace WelreRo.Tests
                 (Modifier.Resistant, Modifier.VeryWeak, Modifier.VeryResistant),
                 (Modifier.VeryResistant, Modifier.Weak, Modifier.Normal),
                 (Modifier.Weak, Modifier.Resistant, Modifier.Weak),
-                (Modifier.Normal, Modifier.Normal, Modifier.Normal)
+                (Modifier.Immune, Modifier.Immune, Modifier.Immune)
             }, pieces.Take(5).Select(p => p.GetComponent<WearNTear>().m_damages).Select(d => (d.m_chop, d.m_pickaxe, d.m_fire)));
         }
 
@@ -132,7 +132,7 @@ namespace WelreRo.Tests
             Assert.Equal("Lux Lit Particles/ Tess Bumped", Swapped("Brivovel/ Tess Bumped"));
             Assert.Equal("Particles/Standard Unlit2", Swapped("Brivovel/Standard Unlit"));
             Assert.Equal("Particles/Standard Unlit2", Swapped("Brivovel/Standard Unlit2"));
-            Assert.Contains("Shader not found Particles/Standard Surface\n", Plugin.Logs(() => Assert.Equal("Brivovel/Standard Surface2", Swapped("Brivovel/Standard Surface2"))));
+            Assert.Equal("Particles/Standard Surface2", Swapped("Brivovel/Standard Surface2"));
 
             ZNet.m_isDedicated = true;
             try

@@ -40,7 +40,7 @@ namespace WelreRo.Tests
         }
 
         [Fact]
-        public void ASecondSceneWakeChangesNothing()
+        public void ASecondSceneGetsTheDyesAndStationButNoSecondSetup()
         {
             ModResourceLoader loader = Plugin.Start();
             ZNetScene live = ZNetScene.instance;
@@ -53,7 +53,7 @@ namespace WelreRo.Tests
                 holder.SetActive(true);
 
                 Assert.Same(second, ZNetScene.instance);
-                Assert.DoesNotContain(loader.dyeTable, second.m_prefabs);
+                Assert.All(loader.items.Append(loader.dyeTable), p => Assert.Single(second.m_prefabs, x => x == p));
                 Assert.Single(HammerPieces(), p => p == loader.dyeTable);
                 Assert.Equal(128, Launch.colorizerPacks.Count);
                 Assert.All(Launch.buildPieceNames, n => Assert.Single(second.GetPrefab(n).GetComponentsInChildren<BannerColorizer>()));

@@ -128,8 +128,10 @@ namespace ZallaTro
             if (name.Contains("Standard Surface"))
             {
                 valid_name = name.Replace("Custom", "Particles");
-                // "Custom/Standard Surface2" becomes "Particles/Standard Surface".
-                valid_name = valid_name.Replace("Standard Surface2", "Standard Surface");
+                // As for "Standard Unlit" below, both "Standard Surface" and "Standard Surface2"
+                // become "Particles/Standard Surface2".
+                valid_name = valid_name.Replace("Standard Surface", "Standard Surface2");
+                valid_name = valid_name.Replace("Standard Surface22", "Standard Surface2");
             }
             if (name.Contains("Standard Unlit"))
             {
