@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using HarmonyLib;
 using BepInEx;
 using UnityEngine;
-using WelreRo;
 using System.Linq;
 
 namespace WelreRo
@@ -82,7 +81,7 @@ namespace WelreRo
         /// in DatabaseAddMethods make the second pass a no-op.
         /// </summary>
         [HarmonyPatch(typeof(ObjectDB), "CopyOtherDB")]
-        public static class Object_CopyOtherDB_Path
+        public static class ObjectDB_CopyOtherDB_Patch
         {
             public static void Postfix()
             {
@@ -99,7 +98,7 @@ namespace WelreRo
             }
         }
         [HarmonyPatch(typeof(ObjectDB), "Awake")]
-        public static class ObjectDB_Awake_Path
+        public static class ObjectDB_Awake_Patch
         {
             public static void Postfix()
             {
@@ -118,7 +117,7 @@ namespace WelreRo
         }
 
         [HarmonyPatch(typeof(ZNetScene), "Awake")]
-        public static class ZNetScene_Awake_Path
+        public static class ZNetScene_Awake_Patch
         {
             /// <summary>
             /// This is static so the setup runs once per session; later scene loads skip it,
@@ -178,8 +177,8 @@ namespace WelreRo
         public static void setupRavenGuide(GameObject gameObject, List<GameObject> gameObjects)
         {
             // The table prefab must have a "GuidePoint" child, otherwise this throws.
-            GameObject o = gameObject.transform.Find("GuidePoint").gameObject;
-            o.GetComponent<GuidePoint>().m_ravenPrefab = gameObjects.Find(x => x.name == "Ravens");
+            GameObject guidePoint = gameObject.transform.Find("GuidePoint").gameObject;
+            guidePoint.GetComponent<GuidePoint>().m_ravenPrefab = gameObjects.Find(x => x.name == "Ravens");
         }
         public static List<Recipe> createRecipesForDye(List<GameObject> items)
         {

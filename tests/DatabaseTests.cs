@@ -38,7 +38,7 @@ namespace WelreRo.Tests
             Assert.Same(loader.items[3].GetComponent<ItemDrop>(), db.GetRecipe(loader.items[3].GetComponent<ItemDrop>().m_itemData).m_item);
 
             int items = db.m_items.Count, recipeCount = db.m_recipes.Count;
-            Launch.ObjectDB_Awake_Path.Postfix();
+            Launch.ObjectDB_Awake_Patch.Postfix();
             db.CopyOtherDB(Unwoken(new List<GameObject>(db.m_items), new List<Recipe>(db.m_recipes)));
             Assert.Equal(items, db.m_items.Count);
             Assert.Equal(recipeCount, db.m_recipes.Count);
@@ -63,7 +63,7 @@ namespace WelreRo.Tests
                 {
                     int items = db.m_items.Count, recipes = db.m_recipes.Count;
                     ObjectDB.instance = db;
-                    Launch.ObjectDB_Awake_Path.Postfix();
+                    Launch.ObjectDB_Awake_Patch.Postfix();
                     Launch.databaseAddMethods.AddStatuseffects(new List<StatusEffect> { ScriptableObject.CreateInstance<StatusEffect>() });
                     Assert.Equal(items, db.m_items.Count);
                     Assert.Equal(recipes, db.m_recipes.Count);
