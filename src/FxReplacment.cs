@@ -27,48 +27,42 @@ namespace WelreRo
             {
                 return;
             }
-            SpawnArea component = gameObject.GetComponent<SpawnArea>();
-            // The bool cast uses Unity's overloaded check, which is false for a missing component
-            // and also for a destroyed one.
-            if ((bool)component)
+            SpawnArea spawnArea = gameObject.GetComponent<SpawnArea>();
+            // Unity's bool conversion is false for a missing component and also for a destroyed
+            // one.
+            if (spawnArea)
             {
-                EffectList m_spawnEffects = component.m_spawnEffects;
-                if (m_spawnEffects != null)
+                if (spawnArea.m_spawnEffects != null)
                 {
-                    findEffectsAndChange(m_spawnEffects.m_effectPrefabs);
+                    findEffectsAndChange(spawnArea.m_spawnEffects.m_effectPrefabs);
                 }
             }
-            Destructible component2 = gameObject.GetComponent<Destructible>();
-            if (component2)
+            Destructible destructible = gameObject.GetComponent<Destructible>();
+            if (destructible)
             {
-                EffectList m_hitEffect = component2.m_hitEffect;
-                if (m_hitEffect != null)
+                if (destructible.m_hitEffect != null)
                 {
-                    findEffectsAndChange(m_hitEffect.m_effectPrefabs);
+                    findEffectsAndChange(destructible.m_hitEffect.m_effectPrefabs);
                 }
-                EffectList m_destroyedEffect = component2.m_destroyedEffect;
-                if (m_destroyedEffect != null)
+                if (destructible.m_destroyedEffect != null)
                 {
-                    findEffectsAndChange(m_destroyedEffect.m_effectPrefabs);
+                    findEffectsAndChange(destructible.m_destroyedEffect.m_effectPrefabs);
                 }
             }
-            Projectile component3 = gameObject.GetComponent<Projectile>();
-            if ((bool)component3)
+            Projectile projectile = gameObject.GetComponent<Projectile>();
+            if (projectile)
             {
-                EffectList m_hitEffects = component3.m_hitEffects;
-                if (m_hitEffects != null)
+                if (projectile.m_hitEffects != null)
                 {
-                    findEffectsAndChange(m_hitEffects.m_effectPrefabs);
+                    findEffectsAndChange(projectile.m_hitEffects.m_effectPrefabs);
                 }
-                EffectList m_hitWaterEffects = component3.m_hitWaterEffects;
-                if (m_hitWaterEffects != null)
+                if (projectile.m_hitWaterEffects != null)
                 {
-                    findEffectsAndChange(m_hitWaterEffects.m_effectPrefabs);
+                    findEffectsAndChange(projectile.m_hitWaterEffects.m_effectPrefabs);
                 }
-                EffectList m_spawnOnHitEffects = component3.m_spawnOnHitEffects;
-                if (m_spawnOnHitEffects != null)
+                if (projectile.m_spawnOnHitEffects != null)
                 {
-                    findEffectsAndChange(m_spawnOnHitEffects.m_effectPrefabs);
+                    findEffectsAndChange(projectile.m_spawnOnHitEffects.m_effectPrefabs);
                 }
             }
         }
@@ -77,72 +71,65 @@ namespace WelreRo
         /// </summary>
         public void ReplaceOnVegetation(GameObject gameObject)
         {
-            Pickable component = gameObject.GetComponent<Pickable>();
-            if ((bool)component)
+            Pickable pickable = gameObject.GetComponent<Pickable>();
+            if (pickable)
             {
-                fixPlant(component);
+                fixPlant(pickable);
             }
-            Destructible component2 = gameObject.GetComponent<Destructible>();
-            if ((bool)component2)
+            Destructible destructible = gameObject.GetComponent<Destructible>();
+            if (destructible)
             {
-                fixPDestructable(component2);
+                fixDestructible(destructible);
             }
-            MineRock5 component3 = gameObject.GetComponent<MineRock5>();
-            if ((bool)component3)
+            MineRock5 mineRock5 = gameObject.GetComponent<MineRock5>();
+            if (mineRock5)
             {
-                fixMineRock5(component3);
+                fixMineRock5(mineRock5);
             }
-            MineRock component4 = gameObject.GetComponent<MineRock>();
-            if ((bool)component4)
+            MineRock mineRock = gameObject.GetComponent<MineRock>();
+            if (mineRock)
             {
-                fixMineRock(component4);
+                fixMineRock(mineRock);
             }
         }
         private void fixPlant(Pickable pickable)
         {
-            EffectList m_pickEffector = pickable.m_pickEffector;
-            if (m_pickEffector != null)
+            if (pickable.m_pickEffector != null)
             {
-                findEffectsAndChange(m_pickEffector.m_effectPrefabs);
+                findEffectsAndChange(pickable.m_pickEffector.m_effectPrefabs);
             }
         }
-        private void fixPDestructable(Destructible minerock5)
+        private void fixDestructible(Destructible destructible)
         {
-            EffectList m_hitEffect = minerock5.m_hitEffect;
-            if (m_hitEffect != null)
+            if (destructible.m_hitEffect != null)
             {
-                findEffectsAndChange(m_hitEffect.m_effectPrefabs);
+                findEffectsAndChange(destructible.m_hitEffect.m_effectPrefabs);
             }
-            EffectList m_destroyedEffect = minerock5.m_destroyedEffect;
-            if (m_destroyedEffect != null)
+            if (destructible.m_destroyedEffect != null)
             {
-                findEffectsAndChange(m_destroyedEffect.m_effectPrefabs);
+                findEffectsAndChange(destructible.m_destroyedEffect.m_effectPrefabs);
             }
         }
-        private void fixMineRock5(MineRock5 minerock5)
+        private void fixMineRock5(MineRock5 mineRock5)
         {
-            EffectList m_hitEffect = minerock5.m_hitEffect;
-            if (m_hitEffect != null)
+            if (mineRock5.m_hitEffect != null)
             {
-                findEffectsAndChange(m_hitEffect.m_effectPrefabs);
+                findEffectsAndChange(mineRock5.m_hitEffect.m_effectPrefabs);
             }
-            EffectList m_destroyedEffect = minerock5.m_destroyedEffect;
-            if (m_destroyedEffect != null)
+            if (mineRock5.m_destroyedEffect != null)
             {
-                findEffectsAndChange(m_destroyedEffect.m_effectPrefabs);
+                findEffectsAndChange(mineRock5.m_destroyedEffect.m_effectPrefabs);
             }
         }
-        private void fixMineRock(MineRock minerock5)
+        private void fixMineRock(MineRock mineRock)
         {
-            EffectList m_hitEffect = minerock5.m_hitEffect;
-            if (m_hitEffect != null)
+            if (mineRock.m_hitEffect != null)
             {
-                findEffectsAndChange(m_hitEffect.m_effectPrefabs);
+                findEffectsAndChange(mineRock.m_hitEffect.m_effectPrefabs);
             }
-            EffectList m_destroyedEffect = minerock5.m_destroyedEffect;
-            if (m_destroyedEffect != null)
+            if (mineRock.m_destroyedEffect != null)
             {
-                findEffectsAndChange(m_destroyedEffect.m_effectPrefabs);
+                findEffectsAndChange(mineRock.m_destroyedEffect.m_effectPrefabs);
             }
         }
 
@@ -158,94 +145,75 @@ namespace WelreRo
             }
             else
             {
-                Humanoid component = gameObject.GetComponent<Humanoid>();
-                if (component == null)
+                Humanoid humanoid = gameObject.GetComponent<Humanoid>();
+                if (humanoid == null)
                 {
                     UnityEngine.Debug.LogWarning(projectName + ":: GameObject not found");
                 }
                 else
                 {
-                    EffectList m_dropEffects = component.m_dropEffects;
-                    if (m_dropEffects != null)
+                    if (humanoid.m_dropEffects != null)
                     {
-                        findEffectsAndChange(m_dropEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_dropEffects.m_effectPrefabs);
                     }
-                    EffectList m_backstabHitEffects = component.m_backstabHitEffects;
-                    if (m_backstabHitEffects != null)
+                    if (humanoid.m_backstabHitEffects != null)
                     {
-                        findEffectsAndChange(m_backstabHitEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_backstabHitEffects.m_effectPrefabs);
                     }
-                    EffectList m_consumeItemEffects = component.m_consumeItemEffects;
-                    if (m_consumeItemEffects != null)
+                    if (humanoid.m_consumeItemEffects != null)
                     {
-                        findEffectsAndChange(m_consumeItemEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_consumeItemEffects.m_effectPrefabs);
                     }
-                    EffectList m_critHitEffects = component.m_critHitEffects;
-                    if (m_critHitEffects != null)
+                    if (humanoid.m_critHitEffects != null)
                     {
-                        findEffectsAndChange(m_critHitEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_critHitEffects.m_effectPrefabs);
                     }
-                    EffectList m_deathEffects = component.m_deathEffects;
-                    if (m_deathEffects != null)
+                    if (humanoid.m_deathEffects != null)
                     {
-                        findEffectsAndChange(m_deathEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_deathEffects.m_effectPrefabs);
                     }
-                    EffectList m_hitEffects = component.m_hitEffects;
-                    if (m_hitEffects != null)
+                    if (humanoid.m_hitEffects != null)
                     {
-                        findEffectsAndChange(m_hitEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_hitEffects.m_effectPrefabs);
                     }
-                    EffectList m_jumpEffects = component.m_jumpEffects;
-                    if (m_jumpEffects != null)
+                    if (humanoid.m_jumpEffects != null)
                     {
-                        findEffectsAndChange(m_jumpEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_jumpEffects.m_effectPrefabs);
                     }
-                    EffectList m_perfectBlockEffect = component.m_perfectBlockEffect;
-                    if (m_perfectBlockEffect != null)
+                    if (humanoid.m_perfectBlockEffect != null)
                     {
-                        findEffectsAndChange(m_perfectBlockEffect.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_perfectBlockEffect.m_effectPrefabs);
                     }
-                    EffectList m_pickupEffects = component.m_pickupEffects;
-                    if (m_pickupEffects != null)
+                    if (humanoid.m_pickupEffects != null)
                     {
-                        findEffectsAndChange(m_pickupEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_pickupEffects.m_effectPrefabs);
                     }
-                    EffectList m_slideEffects = component.m_slideEffects;
-                    if (m_slideEffects != null)
+                    if (humanoid.m_slideEffects != null)
                     {
-                        findEffectsAndChange(m_slideEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_slideEffects.m_effectPrefabs);
                     }
-                    EffectList m_tarEffects = component.m_tarEffects;
-                    if (m_tarEffects != null)
+                    if (humanoid.m_tarEffects != null)
                     {
-                        findEffectsAndChange(m_tarEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_tarEffects.m_effectPrefabs);
                     }
-                    EffectList m_waterEffects = component.m_waterEffects;
-                    if (m_waterEffects != null)
+                    if (humanoid.m_waterEffects != null)
                     {
-                        findEffectsAndChange(m_waterEffects.m_effectPrefabs);
+                        findEffectsAndChange(humanoid.m_waterEffects.m_effectPrefabs);
                     }
                     // Footstep effects keep plain prefab arrays rather than an EffectList, so they
                     // are walked here by index instead of through findEffectsAndChange.
-                    FootStep customdata = gameObject.GetComponent<FootStep>();
-                    if (customdata != null)
+                    FootStep footStep = gameObject.GetComponent<FootStep>();
+                    if (footStep != null)
                     {
 
 
-                        List<FootStep.StepEffect> list = customdata.m_effects;
-                        foreach (FootStep.StepEffect element in list)
+                        foreach (FootStep.StepEffect element in footStep.m_effects)
                         {
-                            GameObject[] m_effectPrefabs = element.m_effectPrefabs;
-                            // The copy is used only for reading. The replacement takes effect
-                            // through the write to m_effectPrefabs, which is the array the
-                            // component itself holds.
-                            List<GameObject> elements = new List<GameObject>();
-                            elements.AddRange(m_effectPrefabs);
-                            for (int i = 0; i < elements.Count; i++)
+                            for (int i = 0; i < element.m_effectPrefabs.Length; i++)
                             {
-                                if (elements[i] != null)
+                                if (element.m_effectPrefabs[i] != null)
                                 {
-                                    string name = elements[i].name;
+                                    string name = element.m_effectPrefabs[i].name;
                                     // Matches on the exact name. When several prefabs share a
                                     // name, the first in the list wins, and a name with no match
                                     // keeps the old prefab.
@@ -254,8 +222,7 @@ namespace WelreRo
                                     {
                                         continue;
                                     }
-                                    elements[i] = newGameObject;
-                                    m_effectPrefabs[i] = newGameObject;
+                                    element.m_effectPrefabs[i] = newGameObject;
                                 }
                             }
                         }
@@ -270,37 +237,32 @@ namespace WelreRo
             {
                 return;
             }
-            ItemDrop component = gameObject.GetComponent<ItemDrop>();
-            if (component == null)
+            ItemDrop itemDrop = gameObject.GetComponent<ItemDrop>();
+            if (itemDrop == null)
             {
                 return;
             }
             // These effects sit on the shared item data, so the change applies to every instance
             // of this item type.
-            EffectList m_hitEffect = component.m_itemData.m_shared.m_hitEffect;
-            if (m_hitEffect != null)
+            if (itemDrop.m_itemData.m_shared.m_hitEffect != null)
             {
-                findEffectsAndChange(m_hitEffect.m_effectPrefabs);
+                findEffectsAndChange(itemDrop.m_itemData.m_shared.m_hitEffect.m_effectPrefabs);
             }
-            EffectList m_hitTerrainEffect = component.m_itemData.m_shared.m_hitTerrainEffect;
-            if (m_hitTerrainEffect != null)
+            if (itemDrop.m_itemData.m_shared.m_hitTerrainEffect != null)
             {
-                findEffectsAndChange(m_hitTerrainEffect.m_effectPrefabs);
+                findEffectsAndChange(itemDrop.m_itemData.m_shared.m_hitTerrainEffect.m_effectPrefabs);
             }
-            EffectList m_holdStartEffect = component.m_itemData.m_shared.m_holdStartEffect;
-            if (m_holdStartEffect != null)
+            if (itemDrop.m_itemData.m_shared.m_holdStartEffect != null)
             {
-                findEffectsAndChange(m_holdStartEffect.m_effectPrefabs);
+                findEffectsAndChange(itemDrop.m_itemData.m_shared.m_holdStartEffect.m_effectPrefabs);
             }
-            EffectList m_trailStartEffect = component.m_itemData.m_shared.m_trailStartEffect;
-            if (m_trailStartEffect != null)
+            if (itemDrop.m_itemData.m_shared.m_trailStartEffect != null)
             {
-                findEffectsAndChange(m_trailStartEffect.m_effectPrefabs);
+                findEffectsAndChange(itemDrop.m_itemData.m_shared.m_trailStartEffect.m_effectPrefabs);
             }
-            EffectList m_blockEffect = component.m_itemData.m_shared.m_blockEffect;
-            if (m_blockEffect != null)
+            if (itemDrop.m_itemData.m_shared.m_blockEffect != null)
             {
-                findEffectsAndChange(m_blockEffect.m_effectPrefabs);
+                findEffectsAndChange(itemDrop.m_itemData.m_shared.m_blockEffect.m_effectPrefabs);
             }
         }
         public void ReplaceFxOnPiece(GameObject gameObject)
@@ -309,23 +271,21 @@ namespace WelreRo
             {
                 return;
             }
-            Piece component = gameObject.GetComponent<Piece>();
-            if ((bool)component)
+            Piece piece = gameObject.GetComponent<Piece>();
+            if (piece)
             {
-                EffectList m_placeEffect = component.m_placeEffect;
-                if (m_placeEffect != null)
+                if (piece.m_placeEffect != null)
                 {
-                    findEffectsAndChange(m_placeEffect.m_effectPrefabs);
+                    findEffectsAndChange(piece.m_placeEffect.m_effectPrefabs);
                 }
             }
 
-            WearNTear component2 = gameObject.GetComponent<WearNTear>();
-            if ((bool)component2)
+            WearNTear wearNTear = gameObject.GetComponent<WearNTear>();
+            if (wearNTear)
             {
-                EffectList m_hitEffect = component2.m_hitEffect;
-                if (m_hitEffect != null)
+                if (wearNTear.m_hitEffect != null)
                 {
-                    findEffectsAndChange(m_hitEffect.m_effectPrefabs);
+                    findEffectsAndChange(wearNTear.m_hitEffect.m_effectPrefabs);
                 }
             }
         }
