@@ -59,7 +59,7 @@ namespace WelreRo
             // Registered before setDye calls Paint, because Paint sends this RPC to every peer,
             // including the local one.
             m_zview.Register<string>("RPC_Paint", new System.Action<long, string>(this.RPC_Paint));
-            setDefaulDyeName();
+            setDefaultDyeName();
             bool result = setupColorizer();
             if (!result)
             {
@@ -106,9 +106,9 @@ namespace WelreRo
         }
         private bool IsColorizerActive()
         {
-            bool id = m_zview.m_zdo.GetBool("colorizerIsActive", false);
-            Debug.Log("the colorizer is active: " + id);
-            return id;
+            bool isActive = m_zview.m_zdo.GetBool("colorizerIsActive", false);
+            Debug.Log("the colorizer is active: " + isActive);
+            return isActive;
         }
 
         private bool validatePrefab()
@@ -118,7 +118,7 @@ namespace WelreRo
             name = editZnetName(name);
             return names.Contains(name);
         }
-        private void setDefaulDyeName()
+        private void setDefaultDyeName()
         {
             var name = gameObject.name;
             name = editZnetName(name);
@@ -225,16 +225,16 @@ namespace WelreRo
                 return true;
             }
 
-            var isColorizingItem = getColorPackByItemData(item);
+            var dyePack = getColorPackByItemData(item);
 
             // Using the dye that is already applied is rejected, so no item is consumed.
-            if (item != null && isColorizingItem != null && skinName == isColorizingItem.skin)
+            if (item != null && dyePack != null && skinName == dyePack.skin)
             {
                 user.Message(MessageHud.MessageType.Center, "$msg_wrongitem");
                 return false;
             }
 
-            if (item != null && isColorizingItem == null)
+            if (item != null && dyePack == null)
             {
                 user.Message(MessageHud.MessageType.Center, "$msg_wrongitem");
                 return false;
@@ -244,7 +244,7 @@ namespace WelreRo
             user.Message(MessageHud.MessageType.Center, "$msg_added " + item.m_shared.m_name);
             user.GetInventory().RemoveItem(item.m_shared.m_name, 1, -1, true);
 
-            this.Paint(isColorizingItem.skin);
+            this.Paint(dyePack.skin);
             return true;
         }
 

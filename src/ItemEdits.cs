@@ -82,33 +82,33 @@ namespace WelreRo
 
         private void editSpiritDamageStat(GameObject gameObject, int spiritDamage)
         {
-            var obj = gameObject.GetComponent<ItemDrop>();
+            var itemDrop = gameObject.GetComponent<ItemDrop>();
 
             // Spirit damage is set, not added: any spirit damage the template already had is
             // replaced. Assumes the object has an ItemDrop component.
-            obj.m_itemData.m_shared.m_damages.m_spirit = spiritDamage;
+            itemDrop.m_itemData.m_shared.m_damages.m_spirit = spiritDamage;
 
             // Only these two also get blunt damage. It is added on top of the existing blunt
             // value, so running this twice on the same templates adds it twice, while spirit is
             // overwritten and stays the same.
             if (gameObject.name == "skeleton_mace" || gameObject.name == "imp_fireball_attack")
             {
-                obj.m_itemData.m_shared.m_damages.m_blunt += spiritDamage;
+                itemDrop.m_itemData.m_shared.m_damages.m_blunt += spiritDamage;
             }
         }
 
 
         private void editFoodStat(GameObject gameObject, int hp = -99, int stam = -99, int eitr = -99, int time = -99, int regen = -99)
         {
-            var obj = gameObject.GetComponent<ItemDrop>();
+            var itemDrop = gameObject.GetComponent<ItemDrop>();
 
             // -99 marks "leave unchanged", so -99 itself can never be set as a value. Example:
             // editFoodStat(obj, hp: 30) changes only m_food.
-            obj.m_itemData.m_shared.m_food = hp == -99 ? obj.m_itemData.m_shared.m_food : hp;
-            obj.m_itemData.m_shared.m_foodStamina = stam == -99 ? obj.m_itemData.m_shared.m_foodStamina : stam;
-            obj.m_itemData.m_shared.m_foodEitr = eitr == -99 ? obj.m_itemData.m_shared.m_foodEitr : eitr;
-            obj.m_itemData.m_shared.m_foodRegen = regen == -99 ? obj.m_itemData.m_shared.m_foodRegen : regen;
-            obj.m_itemData.m_shared.m_foodBurnTime = time == -99 ? obj.m_itemData.m_shared.m_foodBurnTime : time;
+            itemDrop.m_itemData.m_shared.m_food = hp == -99 ? itemDrop.m_itemData.m_shared.m_food : hp;
+            itemDrop.m_itemData.m_shared.m_foodStamina = stam == -99 ? itemDrop.m_itemData.m_shared.m_foodStamina : stam;
+            itemDrop.m_itemData.m_shared.m_foodEitr = eitr == -99 ? itemDrop.m_itemData.m_shared.m_foodEitr : eitr;
+            itemDrop.m_itemData.m_shared.m_foodRegen = regen == -99 ? itemDrop.m_itemData.m_shared.m_foodRegen : regen;
+            itemDrop.m_itemData.m_shared.m_foodBurnTime = time == -99 ? itemDrop.m_itemData.m_shared.m_foodBurnTime : time;
         }
     }
 }

@@ -236,7 +236,7 @@ namespace WelreRo
             assetBundle = GetAssetBundleFromResources("bannercolorizer");
             // Root folder inside the bundle. It ends with '/', so the relative paths below are
             // appended straight onto it.
-            var path = $"Assets/WelreRo/";
+            var path = "Assets/WelreRo/";
 
             // Each dye prefab is looked up at "Assets/WelreRo/prefabs/<name>.prefab". A missing
             // prefab is logged and skipped rather than stopping the load, so items can end up
@@ -244,9 +244,9 @@ namespace WelreRo
             // up.
             foreach (var prefabName in prefabNames)
             {
-                var temp = assetBundle.LoadAsset<GameObject>(path + $"prefabs/{prefabName}.prefab");
+                var prefab = assetBundle.LoadAsset<GameObject>(path + $"prefabs/{prefabName}.prefab");
 
-                if (temp == null)
+                if (prefab == null)
                 {
                     // The warning text says "Sail", but the name it logs is an entry from
                     // prefabNames.
@@ -254,12 +254,12 @@ namespace WelreRo
                     continue;
                 }
 
-                items.Add(temp);
+                items.Add(prefab);
             }
 
             // No null check is made here. If the prefab is absent, dyeTable stays null and loading
             // carries on with the materials.
-            dyeTable = assetBundle.LoadAsset<GameObject>(path + $"prefabs/piece_dyestation.prefab");
+            dyeTable = assetBundle.LoadAsset<GameObject>(path + "prefabs/piece_dyestation.prefab");
 
             // This material is passed to every Create method, but each of them assigns its temp
             // parameter before reading it. The value passed in is therefore never used, and only

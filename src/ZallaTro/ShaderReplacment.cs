@@ -68,7 +68,7 @@ namespace ZallaTro
                 {
                     continue;
                 }
-                var shaderName = (shader.name);
+                var shaderName = shader.name;
                 // The built-in Standard shader needs no swap and is passed over before the name
                 // test.
                 if (shaderName == "Standard")
